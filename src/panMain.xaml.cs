@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Navigation;
 using Microsoft.Phone.Controls;
 using Microsoft.Phone.Shell;
-using SOLNEVEL.Resources;
 using GalaSoft.MvvmLight.Messaging;
 using System.Windows.Threading;
 using SOLNEVEL.Helpers;

@@ -19,7 +19,7 @@ namespace SOLNEVEL.Helpers
 	/// <summary>
 	/// Reads meetings from XML and creates the Start tiles and share text for them.
 	/// </summary>
-	public class MeetingHelper
+	public partial class MeetingHelper
 	{
 		/// <summary>
 		/// Returns only the first meeting element; it throws if there is none, and ID and venue are
@@ -91,9 +91,9 @@ namespace SOLNEVEL.Helpers
 			// Static Bing Maps image at zoom 15, 190 by 190 pixels, which matches a Start tile.
 			var mapStaticUrl = string.Format("http://dev.virtualearth.net/REST/v1/Imagery/Map/Road/{0},{1}/15?mapSize=190,190&&key={2}", latitude, longitude, App.BingApiKey);
 
-			// A plain Contains match means MeetingID=1 also matches an existing tile for
-			// MeetingID=12, so that meeting would not get its own tile.
-			var tileToFind = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString().Contains("pageMeeting.xaml?MeetingID=" + meeting.ID));
+			// The whole URI is matched, so a pinned MeetingID=12 does not stop MeetingID=1 from
+			// getting its own tile.
+			var tileToFind = ShellTile.ActiveTiles.FirstOrDefault(x => x.NavigationUri.ToString() == "/Views/pageMeeting.xaml?MeetingID=" + meeting.ID);
 
 			// An already pinned meeting is left as it is; its tile data is not updated.
 			if (tileToFind == null)

@@ -34,7 +34,7 @@ namespace SOLNEVEL.Helpers
                             Description = item.Element("description").Value,
                             Link = item.Element("link").Value,
                             Author = item.Element("author").Value,
-                            Published = (DateTime)item.Element("pubDate"),
+                            Published = DateTime.Parse(item.Element("pubDate").Value),
                             Guid = item.Element("guid").Value
                         };
 

@@ -39,10 +39,9 @@ namespace SOLNEVEL.ViewModel
             }
             else
             {
-                // When no cache exists, this call starts an async download and returns at once.
-                // The grouping on the next line then runs over whatever Apps holds at that point.
+                // When no cache exists, this call starts an async download and returns at once;
+                // the apps are grouped each time LoadGroupApps fills Apps.
                 LoadGroupApps();
-                GroupedApps = AppHelper.GetGroupedUserApps(_apps);
             }
         }
 
@@ -137,6 +136,7 @@ namespace SOLNEVEL.ViewModel
                 {
                     Apps.Add(item);
                 }
+                GroupedApps = AppHelper.GetGroupedUserApps(Apps);
                 GroupAppsLoading = false;
             }
             else

@@ -1,0 +1,43 @@
+// Stand-ins for the phone's network state, scheduler and map credentials. The network is
+// connected unless a test sets NetworkInterfaceType to None.
+namespace Microsoft.Phone.Net.NetworkInformation
+{
+    public enum NetworkInterfaceType
+    {
+        None,
+        Wireless80211,
+        MobileBroadbandGsm
+    }
+
+    public static class NetworkInterface
+    {
+        public static NetworkInterfaceType NetworkInterfaceType { get; set; } = NetworkInterfaceType.Wireless80211;
+    }
+}
+
+namespace Microsoft.Phone.Scheduler
+{
+    public enum RecurrenceInterval
+    {
+        None,
+        Daily,
+        Weekly
+    }
+}
+
+namespace Microsoft.Phone.Controls.Maps
+{
+    public abstract class CredentialsProvider
+    {
+    }
+
+    public class ApplicationIdCredentialsProvider : CredentialsProvider
+    {
+        public ApplicationIdCredentialsProvider(string applicationId)
+        {
+            ApplicationId = applicationId;
+        }
+
+        public string ApplicationId { get; set; }
+    }
+}
