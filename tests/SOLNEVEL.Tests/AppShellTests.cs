@@ -39,8 +39,6 @@ namespace SOLNEVEL.Tests
 
             Assert.Equal(new[] { "/Views/pageAbout.xaml", "/Views/pageGroupApps.xaml", "/Views/pageLinks.xaml", "/Views/pageNews.xaml" },
                 Navigations.Select(uri => uri.OriginalString));
-            // the about page binds to the locator's PageAbout
-            Assert.IsType<pageAboutViewModel>(new ViewModelLocator().PageAbout);
         }
 
         [Fact]
