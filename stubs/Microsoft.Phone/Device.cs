@@ -5,8 +5,7 @@ namespace Microsoft.Phone.Net.NetworkInformation
     public enum NetworkInterfaceType
     {
         None,
-        Wireless80211,
-        MobileBroadbandGsm
+        Wireless80211
     }
 
     public static class NetworkInterface
@@ -19,9 +18,7 @@ namespace Microsoft.Phone.Scheduler
 {
     public enum RecurrenceInterval
     {
-        None,
-        Daily,
-        Weekly
+        None
     }
 }
 
@@ -35,9 +32,6 @@ namespace Microsoft.Phone.Controls.Maps
     {
         public ApplicationIdCredentialsProvider(string applicationId)
         {
-            ApplicationId = applicationId;
         }
-
-        public string ApplicationId { get; set; }
     }
 }

@@ -50,8 +50,7 @@ namespace Microsoft.Phone.Tasks
 
     public enum MarketplaceContentType
     {
-        Applications,
-        Music
+        Applications
     }
 
     public class MarketplaceDetailTask

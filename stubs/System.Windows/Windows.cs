@@ -16,19 +16,17 @@ namespace System.Windows
         /// </summary>
         public static StreamResourceInfo GetResourceStream(Uri uriResource)
         {
-            return new StreamResourceInfo(File.OpenRead(Path.Combine(AppContext.BaseDirectory, uriResource.OriginalString)), "text/xml");
+            return new StreamResourceInfo(File.OpenRead(Path.Combine(AppContext.BaseDirectory, uriResource.OriginalString)));
         }
     }
 
     public enum MessageBoxButton
     {
-        OK,
         OKCancel
     }
 
     public enum MessageBoxResult
     {
-        None,
         OK,
         Cancel
     }
@@ -54,14 +52,12 @@ namespace System.Windows.Resources
 {
     public class StreamResourceInfo
     {
-        public StreamResourceInfo(Stream stream, string contentType)
+        public StreamResourceInfo(Stream stream)
         {
             Stream = stream;
-            ContentType = contentType;
         }
 
         public Stream Stream { get; private set; }
-        public string ContentType { get; private set; }
     }
 }
 
