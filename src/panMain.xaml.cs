@@ -18,13 +18,6 @@ namespace SOLNEVEL
         public panMain()
         {
             InitializeComponent();
-            // Any Uri sent with the "NavigationRequest" token navigates from this page, which lets
-            // view models request navigation without a page reference. The page is never
-            // unregistered here.
-            Messenger.Default.Register<Uri>(this, "NavigationRequest", (uri) =>
-            {
-                NavigationService.Navigate(uri);
-            });
         }
 
         #endregion
@@ -33,12 +26,25 @@ namespace SOLNEVEL
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
+            // Any Uri sent with the "NavigationRequest" token navigates from this page, which lets
+            // view models request navigation without a page reference. The page is unregistered
+            // in OnNavigatedFrom, so it doesn't navigate while another page is in front.
+            Messenger.Default.Register<Uri>(this, "NavigationRequest", (uri) =>
+            {
+                NavigationService.Navigate(uri);
+            });
             // Selection is reset to -1 when returning, so tapping the same item again raises
             // SelectionChanged instead of being ignored as already selected.
             listFeatured.SelectedIndex =
             lbMeetings.SelectedIndex =
             listTwitter.SelectedIndex =
             lbMain.SelectedIndex = -1;
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            Messenger.Default.Unregister(this);
+            base.OnNavigatedFrom(e);
         }
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)

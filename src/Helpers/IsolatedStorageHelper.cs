@@ -22,13 +22,14 @@ namespace SOLNEVEL.Helpers
         {
             IsolatedStorageFile myStore = IsolatedStorageFile.GetUserStoreForApplication();
             IsolatedStorageFileStream isfs = new IsolatedStorageFileStream(path, FileMode.Open, myStore);
-            BinaryReader br = new BinaryReader(isfs);
-            // Reads one length-prefixed string, so it can only read files written by SaveFile
-            // through BinaryWriter.Write(string), not plain text files.
-            string data = br.ReadString();
-            br.Close();
+            using (BinaryReader br = new BinaryReader(isfs))
+            {
+                // Reads one length-prefixed string, so it can only read files written by SaveFile
+                // through BinaryWriter.Write(string), not plain text files.
+                string data = br.ReadString();
 
-            return data;
+                return data;
+            }
         }
 
         public static void SaveFile(string path, string data)

@@ -53,7 +53,7 @@ namespace SOLNEVEL.Helpers
         {
             // Design-time sample data, read from a bundled resource file and parsed with the same
             // rules as downloaded links.
-            var resourceStreamInfo = System.Windows.Application.GetResourceStream(new System.Uri("Data/Meetings.xml", System.UriKind.Relative));
+            var resourceStreamInfo = System.Windows.Application.GetResourceStream(new System.Uri("Data/Links.xml", System.UriKind.Relative));
             System.IO.StreamReader sr = new System.IO.StreamReader(resourceStreamInfo.Stream);
             string resourceString = sr.ReadToEnd();
             sr.Close();

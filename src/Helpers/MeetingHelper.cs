@@ -1,6 +1,7 @@
 namespace SOLNEVEL.Helpers
 {
 	using System;
+	using System.Globalization;
 	using System.IO;
 	using System.Linq;
 	using System.Windows;
@@ -72,6 +73,7 @@ namespace SOLNEVEL.Helpers
 
 			var reader = new StreamReader(resrouceStream.Stream);
 			string xml = reader.ReadToEnd();
+			reader.Close();
 
 			var meetings = ParseMeetings(xml);
 
@@ -89,7 +91,7 @@ namespace SOLNEVEL.Helpers
 			var latitude = meeting.MeetingVenue.Latitude;
 			var longitude = meeting.MeetingVenue.Longitude;
 			// Static Bing Maps image at zoom 15, 190 by 190 pixels, which matches a Start tile.
-			var mapStaticUrl = string.Format("http://dev.virtualearth.net/REST/v1/Imagery/Map/Road/{0},{1}/15?mapSize=190,190&&key={2}", latitude, longitude, App.BingApiKey);
+			var mapStaticUrl = string.Format(CultureInfo.InvariantCulture, "http://dev.virtualearth.net/REST/v1/Imagery/Map/Road/{0},{1}/15?mapSize=190,190&&key={2}", latitude, longitude, App.BingApiKey);
 
 			// The whole URI is matched, so a pinned MeetingID=12 does not stop MeetingID=1 from
 			// getting its own tile.
@@ -128,8 +130,8 @@ namespace SOLNEVEL.Helpers
 
 		/// <summary>
 		/// Every meeting needs an id, the core text fields and a venue with all its listed
-		/// children; a missing one throws. Latitude, longitude and id are parsed using the current
-		/// culture.
+		/// children; a missing one throws. Latitude and longitude are parsed in the invariant culture,
+		/// as the XML writes them, and id in the current culture.
 		/// </summary>
 		public static ObservableCollection<Meeting> ParseMeetings(string xml)
 		{
@@ -157,8 +159,8 @@ namespace SOLNEVEL.Helpers
                Address1 = item.Descendants("venue").Select(a => a).First().Element("address1").Value,
                Address2 = item.Descendants("venue").Select(a => a).First().Element("address2").Value,
                County = item.Descendants("venue").Select(a => a).First().Element("county").Value,
-               Latitude = Convert.ToDouble(item.Descendants("venue").Select(a => a).First().Element("latitude").Value),
-               Longitude = Convert.ToDouble(item.Descendants("venue").Select(a => a).First().Element("longitude").Value),
+               Latitude = Convert.ToDouble(item.Descendants("venue").Select(a => a).First().Element("latitude").Value, CultureInfo.InvariantCulture),
+               Longitude = Convert.ToDouble(item.Descendants("venue").Select(a => a).First().Element("longitude").Value, CultureInfo.InvariantCulture),
                Telephone = item.Descendants("venue").Select(a => a).First().Element("telephone").Value,
                Website = item.Descendants("venue").Select(a => a).First().Element("website").Value
             }

@@ -53,7 +53,7 @@ namespace SOLNEVEL.Helpers
                         FeedItem newFeed = new FeedItem
                         {
                             Title = item.Element("title").Value
-                            , Description = Regex.Replace(item.Element("description").Value, "<(.|n)*?>", string.Empty)
+                            , Description = Regex.Replace(item.Element("description").Value, "<(.|\n)*?>", string.Empty)
                             , Link = item.Element("link").Value
                             , Guid = item.Element("guid").Value
                             , Published = DateTime.Parse(item.Element("pubDate").Value)

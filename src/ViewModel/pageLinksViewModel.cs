@@ -147,9 +147,9 @@ namespace SOLNEVEL.ViewModel
             WebClient linksFeed = new WebClient();
             bool isNetworkAvailable = (NetworkInterface.NetworkInterfaceType != NetworkInterfaceType.None);
             string source = @"http://usergroup.example/solnevel/data/Links.xml";
-            this.Links.Clear();
             if (isNetworkAvailable)
             {
+                this.Links.Clear();
                 // Stays set until the completion handler clears it.
                 LinksLoading = true;
                 linksFeed.DownloadStringCompleted += new DownloadStringCompletedEventHandler(linksFeed_DownloadStringCompleted);
@@ -178,6 +178,7 @@ namespace SOLNEVEL.ViewModel
 
                 IsolatedStorageHelper.SaveFile("Links.xml", links);
                 LoadLinks();
+                LinksMessage = string.Empty;
             }
             else
             {

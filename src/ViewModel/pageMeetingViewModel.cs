@@ -183,8 +183,8 @@ namespace SOLNEVEL.ViewModel
 		public RelayCommand ShareCommand { get; set; }
 		private void HandleShareCommand()
 		{
-			// The message text is placed into the query string as it is, without escaping.
-			string uri = string.Format("/Views/pageShare.xaml?Message={0}", MeetingHelper.GetMeetingMessage(Meeting));
+			// The message text is escaped for the query string; the share page reads it back unescaped.
+			string uri = string.Format("/Views/pageShare.xaml?Message={0}", Uri.EscapeDataString(MeetingHelper.GetMeetingMessage(Meeting)));
 			SendNavigationRequestMessage(new Uri(uri, UriKind.Relative));
 		}
 

@@ -206,12 +206,12 @@ namespace SOLNEVEL.ViewModel
             // completion handler.
             bool isNetworkAvailable = (NetworkInterface.NetworkInterfaceType != NetworkInterfaceType.None);
             string source = @"http://feeds.feedburner.com/WindowsPhoneUG?format=xml";
-            // The list is emptied before the download starts, so it stays empty until the download
-            // completes or, offline, until the next load.
-            this.NewsItems.Clear();
             NewsLoading = true;
             if (isNetworkAvailable)
             {
+                // The list is emptied when the download starts, so it stays empty until the download
+                // completes; offline the shown news stays.
+                this.NewsItems.Clear();
                 // A new WebClient and handler are made per call, so each refresh gets exactly one
                 // completion callback.
                 newsFeed.DownloadStringCompleted += new DownloadStringCompletedEventHandler(newsFeed_DownloadStringCompleted);
@@ -220,11 +220,9 @@ namespace SOLNEVEL.ViewModel
             else
             {
                 NewsMessage = "There is currently no network coverage, try again later";
+                // Online the loading flag stays set until the completion handler clears it.
+                NewsLoading = false;
             }
-
-            // Runs straight after the asynchronous download is started, not when it finishes, so
-            // the loading flag is only true for the duration of this method.
-            NewsLoading = false;
 
         }
 
@@ -247,6 +245,7 @@ namespace SOLNEVEL.ViewModel
 
                 IsolatedStorageHelper.SaveFile("NewsItems.xml", newsItems);
                 LoadNews();
+                NewsMessage = string.Empty;
             }
             else
             {
@@ -254,6 +253,7 @@ namespace SOLNEVEL.ViewModel
                 // UpdateNews.
                 NewsMessage = "Opps! There was a problem while getting the news. Please try again later";
             }
+            NewsLoading = false;
         }
         #endregion
     }

@@ -487,19 +487,18 @@ namespace SOLNEVEL.ViewModel
             // A new Guid is added to the query string on each call so that cached HTTP responses
             // are not reused.
             string source = string.Format(@"http://usergroup.example/solnevel/data/Meetings.xml?Ramdom={0}", Guid.NewGuid());
-            this.UpcomingMeetings.Clear();
             GroupMeetingLoading = true;
             if (isNetworkAvailable)
             {
+                this.UpcomingMeetings.Clear();
                 meetingFeed.DownloadStringCompleted += new DownloadStringCompletedEventHandler(meetingFeed_DownloadStringCompleted);
                 meetingFeed.DownloadStringAsync(new Uri(source));
             }
             else
             {
                 GroupMeetingMessage = "There is currently no network coverage, try again later";
+                GroupMeetingLoading = false;
             }
-            // Runs straight after starting the asynchronous download, not after it completes.
-            GroupMeetingLoading = false;
         }
 
         /// <summary>
@@ -523,13 +522,14 @@ namespace SOLNEVEL.ViewModel
 
                 IsolatedStorageHelper.SaveFile("Meetings.xml", meetings);
                 LoadMeetings();
+                GroupMeetingMessage = string.Empty;
             }
             else
             {
                 GroupMeetingMessage = "Opps! There was a problem while getting the meetings, please try again later";
             }
 
-            // Also cleared here because the download can finish after UpdateMeetings has returned.
+            // Cleared here because the download finishes after UpdateMeetings has returned.
             GroupMeetingLoading = false;
         }
 
@@ -575,12 +575,12 @@ namespace SOLNEVEL.ViewModel
             // A new Guid is added to the query string each time to avoid reusing a cached
             // response.
             string source = string.Format(@"http://usergroup.example/solnevel/data/UserApps.xml?Random={0}", Guid.NewGuid());
-            this.Apps.Clear();
 
             //connected to internet?
             if (isNetworkAvailable)
             {
-                // Unlike meetings, the flag stays set until the completion handler clears it.
+                this.Apps.Clear();
+                // As for meetings, the flag stays set until the completion handler clears it.
                 GroupAppsLoading = true;
                 appsFeed.DownloadStringCompleted += new DownloadStringCompletedEventHandler(appsFeed_DownloadStringCompleted);
                 appsFeed.DownloadStringAsync(new Uri(source));
@@ -615,6 +615,7 @@ namespace SOLNEVEL.ViewModel
                 // Reloads from the saved file so the featured selection is applied to the new
                 // data.
                 LoadGroupApps();
+                GroupAppsMessage = string.Empty;
 
             }
             else

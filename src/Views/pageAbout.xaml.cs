@@ -13,6 +13,13 @@ namespace SOLNEVEL.Views
         public pageAbout()
         {
             InitializeComponent();
+        }
+
+        protected override void OnNavigatedTo(NavigationEventArgs e)
+        {
+            base.OnNavigatedTo(e);
+            // Registered while the page is shown and released in OnNavigatedFrom, so a page that
+            // is not in front doesn't react to a request.
             Messenger.Default.Register<Uri>(this, "NavigationRequest", (uri) =>
             {
                 NavigationService.Navigate(uri);
@@ -23,13 +30,14 @@ namespace SOLNEVEL.Views
             {
                 MessageBox.Show(message);
             });
-        }
-
-        protected override void OnNavigatedTo(NavigationEventArgs e)
-        {
-            base.OnNavigatedTo(e);
             // Clears the selection on return so the same entry can be picked again.
             listStarters.SelectedIndex = -1;
+        }
+
+        protected override void OnNavigatedFrom(NavigationEventArgs e)
+        {
+            Messenger.Default.Unregister(this);
+            base.OnNavigatedFrom(e);
         }
     }
 }

@@ -13,21 +13,9 @@ namespace SOLNEVEL.Views
 {
     public partial class pageMeeting : PhoneApplicationPage
     {
-        /// <summary>
-        /// Both registrations are keyed by token and tied to this page, so only messages sent with
-        /// the same token reach it.
-        /// </summary>
         public pageMeeting()
         {
             InitializeComponent();
-
-            // Lets the view model request navigation without holding a reference to the
-            // NavigationService.
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Uri>(this, "NavigationRequest", action => NavigationService.Navigate(action));
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<string>(this, "MessageBoxRequest", message =>
-            {
-                MessageBox.Show(message);
-            });
         }
 
         #region Events
@@ -50,8 +38,20 @@ namespace SOLNEVEL.Views
             }
         }
 
+        /// <summary>
+        /// Both registrations are keyed by token and tied to this page, so only messages sent with
+        /// the same token reach it. They are made while the page is shown and released in
+        /// OnNavigatedFrom, so pages on the back stack don't react too.
+        /// </summary>
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
+            // Lets the view model request navigation without holding a reference to the
+            // NavigationService.
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Uri>(this, "NavigationRequest", action => NavigationService.Navigate(action));
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<string>(this, "MessageBoxRequest", message =>
+            {
+                MessageBox.Show(message);
+            });
             // Deferred so the query string and DataContext are ready. A missing MeetingID key
             // throws, and a non-numeric value fails in Convert.ToInt32.
             Dispatcher.BeginInvoke(() =>
@@ -68,6 +68,7 @@ namespace SOLNEVEL.Views
 
         protected override void OnNavigatedFrom(NavigationEventArgs e)
         {
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Unregister(this);
             // Cleanup is queued, so it runs after the navigation away has finished.
             Dispatcher.BeginInvoke(() =>
             {

@@ -50,7 +50,7 @@ namespace SOLNEVEL.Tests
         }
 
         [Fact]
-        public void NewsIsDownloadedCachedAndShown_RefreshDownloadsAgain_AndATapOpensTheLink()
+        public void NewsIsDownloadedCachedAndShown_RefreshDownloadsAgainOrKeepsThemOffline_AndATapOpensTheLink()
         {
             pageNewsViewModel news = new ViewModelLocator().PageNews;
             WaitFor(() => news.NewsItems.Count == 3);
@@ -62,13 +62,18 @@ namespace SOLNEVEL.Tests
             WaitFor(() => news.NewsItems.Count == 3);
             Assert.Equal("Winter meetings announced", news.NewsItems[0].Title);
 
+            NetworkInterface.NetworkInterfaceType = NetworkInterfaceType.None;
+            news.NewsRefreshCommand.Execute(null);
+            Assert.Equal("There is currently no network coverage, try again later", news.NewsMessage);
+            Assert.Equal(3, news.NewsItems.Count);
+
             news.SelectedNewsItem = news.NewsItems[1];
             string opened = Phone(() => news.NewsItemSelectedCommand.Execute(Selected(news.SelectedNewsItem)));
             Assert.Equal("Web browser: http://usergroup.example/news/fifty-a-day", opened.Trim());
         }
 
         [Fact]
-        public void LinksAreDownloadedCachedAndShown_RefreshDownloadsAgain_AndAServerErrorGivesItsMessage()
+        public void LinksAreDownloadedCachedAndShown_RefreshDownloadsAgainOrKeepsThemOffline_AndAServerErrorGivesItsMessage()
         {
             pageLinksViewModel links = new ViewModelLocator().PageLinks;
             WaitFor(() => links.Links.Count == 4 && !links.LinksLoading);
@@ -80,6 +85,11 @@ namespace SOLNEVEL.Tests
             WaitFor(() => links.Links.Count == 4 && !links.LinksLoading);
             Assert.Equal("Dev Center", links.Links[0].Name);
 
+            NetworkInterface.NetworkInterfaceType = NetworkInterfaceType.None;
+            links.LinkRefreshCommand.Execute(null);
+            Assert.Equal(4, links.Links.Count);
+
+            NetworkInterface.NetworkInterfaceType = NetworkInterfaceType.Wireless80211;
             ServeOnly();
             links.LinkRefreshCommand.Execute(null);
             WaitFor(() => !links.LinksLoading);

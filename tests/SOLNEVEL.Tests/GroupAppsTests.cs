@@ -16,7 +16,7 @@ namespace SOLNEVEL.Tests
         private const string AppsPath = "usergroup.example/solnevel/data/UserApps.xml";
 
         [Fact]
-        public void PanoramaShowsThreeFeaturedApps_RefreshDownloadsAgain_NoNetworkGivesItsMessage()
+        public void PanoramaShowsThreeFeaturedApps_RefreshDownloadsAgain_NoNetworkGivesItsMessageAndKeepsThem()
         {
             panMainViewModel panMain = StartPanMain();
             Assert.Equal(new[] { "Bus Times", "Chess Clock", "Weather Now" }, panMain.Apps.Select(a => a.Title));
@@ -28,7 +28,7 @@ namespace SOLNEVEL.Tests
 
             NetworkInterface.NetworkInterfaceType = NetworkInterfaceType.None;
             panMain.GroupAppsSearchCommand.Execute(null);
-            Assert.Empty(panMain.Apps);
+            Assert.Equal("Tide Tables", panMain.Apps.Single().Title);
             Assert.Equal("There is currently no network coverage, try again later", panMain.GroupAppsMessage);
         }
 

@@ -32,7 +32,7 @@ namespace SOLNEVEL.Tests
         }
 
         [Fact]
-        public void MeetingsAreDownloadedCachedAndReadFromTheCache_AndRefreshDownloadsAgain()
+        public void MeetingsAreDownloadedCachedAndReadFromTheCache_AndRefreshDownloadsAgainOrKeepsThemOffline()
         {
             StartPanMain();
             Assert.True(IsolatedStorageHelper.FileExists("Meetings.xml"));
@@ -40,6 +40,8 @@ namespace SOLNEVEL.Tests
             ViewModelLocator.Cleanup();
             NetworkInterface.NetworkInterfaceType = NetworkInterfaceType.None;
             panMainViewModel panMain = StartPanMain();
+            Assert.Equal(4, panMain.UpcomingMeetings.Count);
+            panMain.MeetingsSearchCommand.Execute(null);
             Assert.Equal(4, panMain.UpcomingMeetings.Count);
 
             NetworkInterface.NetworkInterfaceType = NetworkInterfaceType.Wireless80211;
@@ -105,10 +107,21 @@ namespace SOLNEVEL.Tests
         }
 
         [Fact]
-        public void PinningMakesOneTileForEachMeeting()
+        public void PinningMakesOneTileForEachMeeting_OnAPhoneWithACommaDecimalSeparator()
         {
-            pageMeetingViewModel vm = OpenMeeting(12);
-            string pinned = Phone(() => vm.PinToStartCommand.Execute(null));
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            pageMeetingViewModel vm;
+            string pinned;
+            try
+            {
+                vm = OpenMeeting(12);
+                pinned = Phone(() => vm.PinToStartCommand.Execute(null));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
             Assert.Contains("Start tile /Views/pageMeeting.xaml?MeetingID=12: Leeds Meeting, http://dev.virtualearth.net/REST/v1/Imagery/Map/Road/53.7921,-1.5375/15?mapSize=190,190&&key=", pinned);
             Assert.Contains("Duke Studios, 2027-12-09", pinned);
 
@@ -128,7 +141,8 @@ namespace SOLNEVEL.Tests
             string query = Navigations.Single().OriginalString;
             Assert.StartsWith("/Views/pageShare.xaml?Message=", query);
             pageShareViewModel share = new ViewModelLocator().PageShare;
-            share.Message = query.Substring(query.IndexOf('=') + 1);
+            // The phone's NavigationContext.QueryString hands the value over unescaped.
+            share.Message = Uri.UnescapeDataString(query.Substring(query.IndexOf('=') + 1));
             string message = "RENROVIK Meeting: 2027-09-09 19:00 at Tramshed Tech, CF11 6BH";
             Assert.Equal(message, share.Message);
 
