@@ -69,9 +69,9 @@ namespace SOLNEVEL.Helpers
 
 			// Reads the bundled Data/Meetings.xml resource rather than isolated storage, giving
 			// fixed sample data.
-			var resrouceStream = Application.GetResourceStream(new Uri("Data/Meetings.xml", UriKind.Relative));
+			var resourceStream = Application.GetResourceStream(new Uri("Data/Meetings.xml", UriKind.Relative));
 
-			var reader = new StreamReader(resrouceStream.Stream);
+			var reader = new StreamReader(resourceStream.Stream);
 			string xml = reader.ReadToEnd();
 			reader.Close();
 

@@ -25,16 +25,16 @@ namespace SOLNEVEL.Helpers
 		{
          XNamespace xNamespace = "http://www.w3.org/2005/Atom";
 
-         XElement xml1 = XElement.Parse(xml);
+         XElement feed = XElement.Parse(xml);
 
          // Each entry must have a title, an author name, a published date and at least one link
          // whose type contains "image"; a missing element or attribute throws rather than skipping
          // that entry.
-         var query = xml1.Elements(xNamespace + "entry").Select(tweet => new Tweet
+         var query = feed.Elements(xNamespace + "entry").Select(tweet => new Tweet
             {
                Message = tweet.Element(xNamespace + "title").Value.Trim(),
                Username = tweet.Element(xNamespace + "author").Element(xNamespace + "name").Value.Split(' ')[0],
-               ImageSource = tweet.Elements(xNamespace + "link").Where(t2 => t2.Attribute("type").Value.Contains("image")).Select(t2 => t2.Attribute("href").Value).First(),
+               ImageSource = tweet.Elements(xNamespace + "link").Where(link => link.Attribute("type").Value.Contains("image")).Select(link => link.Attribute("href").Value).First(),
                PublishedDate = Convert.ToDateTime(tweet.Element(xNamespace + "published").Value.Trim())
             });
 

@@ -54,7 +54,7 @@ namespace SOLNEVEL.Model
         private Color GetThisColour(string colorString)
         {
 
-            Color x;
+            Color colour;
             Type targetType = typeof(Color);
             if (targetType.GetProperty(colorString) != null)
             {
@@ -62,19 +62,19 @@ namespace SOLNEVEL.Model
 
                 if (colorValue != null)
                 {
-                    x = (Color)colorValue;
+                    colour = (Color)colorValue;
                 }
                 else
                 {
-                    x = System.Windows.Media.Colors.Blue;
+                    colour = System.Windows.Media.Colors.Blue;
                 }
             }
             else
             {
-                x = System.Windows.Media.Colors.Blue;
+                colour = System.Windows.Media.Colors.Blue;
             }
 
-            return x;
+            return colour;
         }
     }
 }

@@ -486,7 +486,7 @@ namespace SOLNEVEL.ViewModel
             bool isNetworkAvailable = (NetworkInterface.NetworkInterfaceType != NetworkInterfaceType.None);
             // A new Guid is added to the query string on each call so that cached HTTP responses
             // are not reused.
-            string source = string.Format(@"http://usergroup.example/solnevel/data/Meetings.xml?Ramdom={0}", Guid.NewGuid());
+            string source = string.Format(@"http://usergroup.example/solnevel/data/Meetings.xml?Random={0}", Guid.NewGuid());
             GroupMeetingLoading = true;
             if (isNetworkAvailable)
             {

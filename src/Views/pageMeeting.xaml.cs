@@ -47,7 +47,7 @@ namespace SOLNEVEL.Views
         {
             // Lets the view model request navigation without holding a reference to the
             // NavigationService.
-            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Uri>(this, "NavigationRequest", action => NavigationService.Navigate(action));
+            GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<Uri>(this, "NavigationRequest", uri => NavigationService.Navigate(uri));
             GalaSoft.MvvmLight.Messaging.Messenger.Default.Register<string>(this, "MessageBoxRequest", message =>
             {
                 MessageBox.Show(message);
