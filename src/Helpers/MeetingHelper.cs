@@ -65,8 +65,6 @@ namespace SOLNEVEL.Helpers
 
 		public static ObservableCollection<Meeting> Test_GetUpcomingMeetings(int count)
 		{
-			var list = new ObservableCollection<Meeting>();
-
 			// Reads the bundled Data/Meetings.xml resource rather than isolated storage, giving
 			// fixed sample data.
 			var resourceStream = Application.GetResourceStream(new Uri("Data/Meetings.xml", UriKind.Relative));
@@ -77,10 +75,7 @@ namespace SOLNEVEL.Helpers
 
 			var meetings = ParseMeetings(xml);
 
-			list = new ObservableCollection<Meeting>(meetings.Take(count));
-
-
-			return list;
+			return new ObservableCollection<Meeting>(meetings.Take(count));
 		}
 
 
@@ -153,16 +148,16 @@ namespace SOLNEVEL.Helpers
             }).ToList(),
             MeetingVenue = new Address
             {
-               Title = item.Descendants("venue").Select(a => a).First().Element("name").Value,
-               PostCode = item.Descendants("venue").Select(a => a).First().Element("postcode").Value,
-               Town = item.Descendants("venue").Select(a => a).First().Element("town").Value,
-               Address1 = item.Descendants("venue").Select(a => a).First().Element("address1").Value,
-               Address2 = item.Descendants("venue").Select(a => a).First().Element("address2").Value,
-               County = item.Descendants("venue").Select(a => a).First().Element("county").Value,
-               Latitude = Convert.ToDouble(item.Descendants("venue").Select(a => a).First().Element("latitude").Value, CultureInfo.InvariantCulture),
-               Longitude = Convert.ToDouble(item.Descendants("venue").Select(a => a).First().Element("longitude").Value, CultureInfo.InvariantCulture),
-               Telephone = item.Descendants("venue").Select(a => a).First().Element("telephone").Value,
-               Website = item.Descendants("venue").Select(a => a).First().Element("website").Value
+               Title = item.Descendants("venue").First().Element("name").Value,
+               PostCode = item.Descendants("venue").First().Element("postcode").Value,
+               Town = item.Descendants("venue").First().Element("town").Value,
+               Address1 = item.Descendants("venue").First().Element("address1").Value,
+               Address2 = item.Descendants("venue").First().Element("address2").Value,
+               County = item.Descendants("venue").First().Element("county").Value,
+               Latitude = Convert.ToDouble(item.Descendants("venue").First().Element("latitude").Value, CultureInfo.InvariantCulture),
+               Longitude = Convert.ToDouble(item.Descendants("venue").First().Element("longitude").Value, CultureInfo.InvariantCulture),
+               Telephone = item.Descendants("venue").First().Element("telephone").Value,
+               Website = item.Descendants("venue").First().Element("website").Value
             }
          });
 
@@ -174,8 +169,7 @@ namespace SOLNEVEL.Helpers
 		public static string GetMeetingMessage(Meeting meeting)
 		{
 			// Gives text such as "RENROVIK Meeting: 12/03/2012 19:00 at Town Hall, LS1 4AP".
-			string message = string.Format("RENROVIK Meeting: {0} {1} at {2}, {3}", new[] { meeting.Date, meeting.Time, meeting.MeetingVenue.Title, meeting.MeetingVenue.PostCode });
-			return message;
+			return string.Format("RENROVIK Meeting: {0} {1} at {2}, {3}", meeting.Date, meeting.Time, meeting.MeetingVenue.Title, meeting.MeetingVenue.PostCode);
 		}
 
 	}

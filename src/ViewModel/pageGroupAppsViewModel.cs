@@ -156,7 +156,7 @@ namespace SOLNEVEL.ViewModel
             #region Check network coverage
             // A type of None means no connection. Any other type is treated as coverage, even if
             // the server can't be reached.
-            bool networkCoverage = (NetworkInterface.NetworkInterfaceType != NetworkInterfaceType.None) ? true : false;
+            bool networkCoverage = (NetworkInterface.NetworkInterfaceType != NetworkInterfaceType.None);
             #endregion
             string sourceUrl = "http://usergroup.example/data/UserApps.xml";
 
@@ -181,14 +181,13 @@ namespace SOLNEVEL.ViewModel
         {
             if (e.Error == null)
             {
-                string str = e.Result;
                 // The old file is deleted before saving, so the cache always holds only the latest
                 // download.
                 if (IsolatedStorageHelper.FileExists("UserApps.xml"))
                 {
                     IsolatedStorageHelper.DeleteFile("UserApps.xml");
                 }
-                IsolatedStorageHelper.SaveFile("UserApps.xml", str);
+                IsolatedStorageHelper.SaveFile("UserApps.xml", e.Result);
                 // Reloading from the saved file sends fresh and cached data through the same path
                 // into Apps.
                 LoadGroupApps();

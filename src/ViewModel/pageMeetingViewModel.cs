@@ -210,7 +210,7 @@ namespace SOLNEVEL.ViewModel
 
 					case "itemDirections":
 						// Gives a label such as "Leeds,LS1 4AP" from town and postcode.
-						FunctionsHelper.CreateDirectionsTask(Meeting.MeetingVenue.Location, string.Format("{0},{1}", new[] { Meeting.MeetingVenue.Town, Meeting.MeetingVenue.PostCode}));
+						FunctionsHelper.CreateDirectionsTask(Meeting.MeetingVenue.Location, string.Format("{0},{1}", Meeting.MeetingVenue.Town, Meeting.MeetingVenue.PostCode));
 						break;
 
 					case "itemWebsite":

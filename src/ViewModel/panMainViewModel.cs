@@ -422,10 +422,8 @@ namespace SOLNEVEL.ViewModel
             TwitterLoading = false;
             if (e.Error == null)
             {
-                //get the results
-                string featedResults = e.Result;
                 this.TwitterMessage = string.Empty;
-                ObservableCollection<Tweet> results = TwitterHelper.ParseTweets(featedResults);
+                ObservableCollection<Tweet> results = TwitterHelper.ParseTweets(e.Result);
                 // Clears the backing field's collection, which is the same object the Tweets
                 // property returns.
                 _Tweets.Clear();
