@@ -8,7 +8,7 @@ using Xunit;
 namespace SOLNEVEL.Tests
 {
     /// <summary>
-    /// Jobs 1, 12, 15 and 16: the start, the main menu, the about page and the crash report.
+    /// The start, the main menu, the about page and the crash report.
     /// </summary>
     public class AppShellTests : PhoneTest
     {

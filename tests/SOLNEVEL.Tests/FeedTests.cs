@@ -9,7 +9,7 @@ using Xunit;
 namespace SOLNEVEL.Tests
 {
     /// <summary>
-    /// Jobs 11, 13, 14 and 17: the tweets, the news, the links and RssHelper.
+    /// The tweets, the news, the links and RssHelper.
     /// </summary>
     public class FeedTests : PhoneTest
     {

@@ -9,7 +9,7 @@ using Xunit;
 namespace SOLNEVEL.Tests
 {
     /// <summary>
-    /// Jobs 8 to 10: the featured apps, the Marketplace and all group apps in the jump list.
+    /// The featured apps, the Marketplace and all group apps in the jump list.
     /// </summary>
     public class GroupAppsTests : PhoneTest
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace SOLNEVEL.Tests
 {
     /// <summary>
-    /// Jobs 2 to 7: the upcoming meetings, a meeting's page, its reminder, tile, share and venue.
+    /// The upcoming meetings, a meeting's page, its reminder, tile, share and venue.
     /// </summary>
     public class MeetingTests : PhoneTest
     {
